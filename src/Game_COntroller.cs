@@ -97,10 +97,20 @@ public class Game_Controller : MonoBehaviour
                 Instruction_text.text = "Objective: Go and Kill the Zombies.";
                 Playerobj.transform.position = Playerpos.transform.position;
                 pickedObject_Count = 0;
+                // The dialogue lines follow the objective, each once the one before is typed out.
+                Invoke("delaylevel1Comming", 4.5f);
+                Invoke("delayPistal_level1", 6.5f);
                 break;
             case 1:
                 Playerobj.transform.position = Playerpos.transform.position;
                 cash = 400;
+                // Each line starts once the one before is typed out (0.1 s a character).
+                Invoke("level2_1", 1f);
+                Invoke("level2_2", 5.5f);
+                Invoke("level2_3", 10.5f);
+                Invoke("level2_4", 25.5f);
+                Invoke("level2_5", 31.5f);
+                Invoke("level2_6", 45.5f);
                 break;
             case 2:
                 Instruction_text.text = "Objective: Go to Upper Floor and save the Civilians";
@@ -210,7 +220,7 @@ public class Game_Controller : MonoBehaviour
         {
             if (PlayerPrefs.GetInt("level") == 14)
             {
-                GameObject.Find("").GetComponent<Button>().interactable = false;
+                nextbtn.GetComponent<Button>().interactable = false;
             }
             // Caps UnlockLevel at 15, one past the last level index 14.
             if (PlayerPrefs.GetInt("UnlockLevel") < 15)

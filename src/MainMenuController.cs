@@ -233,12 +233,11 @@ public class MainMenuController : MonoBehaviour
     public void buyButtonClick()
     {
         int totalCash = PlayerPrefs.GetInt("TotalCash");
-        // selectedgun is the numeric name of the shown gun sprite, and prices is read here at
-        // selectedgun - 1. The browse handlers read prices[selectedgun], so the price shown and
-        // the price charged come from different slots of the array.
-        if (prices[selectedgun-1] <= totalCash)
+        // selectedgun is the numeric name of the shown gun sprite; prices is indexed by it here
+        // as in the browse handlers, so the price charged is the price shown.
+        if (prices[selectedgun] <= totalCash)
         {
-            totalCash -= prices[selectedgun - 1];
+            totalCash -= prices[selectedgun];
             PlayerPrefs.SetInt("TotalCash", totalCash);
             // Ownership is stored per gun as UnlockWeaponNo plus the gun number set to 1; the
             // browse handlers test this same key.
