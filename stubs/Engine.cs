@@ -13,14 +13,14 @@ namespace UnityEngine
     {
         // Scaled and real time are compared with this much slack, so that float steps of 1/30 s
         // reach a wait of 0.1 s in three frames.
-        const float Slack = 1e-4f;
+        const double Slack = 1e-4;
 
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static string sceneName = "", pending;
         static bool building;
         static int frame;
-        static float realtime;
+        internal static double clock, realtime;
 
         /// <summary>Set when the game asks to quit.</summary>
         public static bool quit;
@@ -59,7 +59,8 @@ namespace UnityEngine
             if (pending != null) Load(pending);
             frame++;
             Time.deltaTime = seconds * Time.timeScale;
-            Time.time += Time.deltaTime;
+            clock += Time.deltaTime;
+            Time.time = (float)clock;
             realtime += seconds;
             List<MonoBehaviour> all = objects.SelectMany(g => g.GetComponents<MonoBehaviour>()).ToList();
             foreach (MonoBehaviour b in all.Where(b => !b.started && Running(b)).ToList())
@@ -70,11 +71,11 @@ namespace UnityEngine
             foreach (MonoBehaviour b in all.Where(b => b.started && Running(b)).ToList()) Call(b, "Update");
             foreach (MonoBehaviour b in all)
                 foreach (var invoke in b.invokes.ToList())
-                    if (b && invoke.due <= Time.time + Slack && b.invokes.Remove(invoke)) Call(b, invoke.method);
+                    if (b && invoke.due <= clock + Slack && b.invokes.Remove(invoke)) Call(b, invoke.method);
             foreach (MonoBehaviour b in all)
                 foreach (Coroutine c in b.coroutines.ToList())
                     if (b.coroutines.Contains(c) && c.frame < frame &&
-                        (c.wait is WaitForSecondsRealtime ? realtime : Time.time) + Slack >= c.resumeAt)
+                        (c.wait is WaitForSecondsRealtime ? realtime : clock) + Slack >= c.resumeAt)
                         Resume(b, c);
         }
 
@@ -113,7 +114,7 @@ namespace UnityEngine
             c.frame = frame;
             c.resumeAt = c.wait switch
             {
-                WaitForSeconds w => Time.time + w.seconds,
+                WaitForSeconds w => clock + w.seconds,
                 WaitForSecondsRealtime r => realtime + r.seconds,
                 _ => 0,
             };

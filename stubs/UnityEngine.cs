@@ -161,18 +161,18 @@ namespace UnityEngine
     {
         internal IEnumerator routine;
         internal object wait;
-        internal float resumeAt;
+        internal double resumeAt;
         internal int frame;
     }
 
     public class MonoBehaviour : Behaviour
     {
         internal bool awoken, started;
-        internal List<(float due, string method)> invokes = new List<(float, string)>();
+        internal List<(double due, string method)> invokes = new List<(double, string)>();
         internal List<Coroutine> coroutines = new List<Coroutine>();
 
         /// <summary>Calls the named method after that many seconds of scaled time.</summary>
-        public void Invoke(string methodName, float time) => invokes.Add((Time.time + time, methodName));
+        public void Invoke(string methodName, float time) => invokes.Add((Engine.clock + time, methodName));
         public void CancelInvoke() => invokes.Clear();
 
         /// <summary>Runs the coroutine at once up to its first yield; the frame loop resumes it.</summary>
@@ -191,7 +191,7 @@ namespace UnityEngine
         {
             MonoBehaviour copy = (MonoBehaviour)base.Clone();
             copy.awoken = copy.started = false;
-            copy.invokes = new List<(float, string)>();
+            copy.invokes = new List<(double, string)>();
             copy.coroutines = new List<Coroutine>();
             return copy;
         }
