@@ -98,8 +98,8 @@ public class Game_Controller : MonoBehaviour
                 Playerobj.transform.position = Playerpos.transform.position;
                 pickedObject_Count = 0;
                 // The dialogue lines follow the objective, each once the one before is typed out.
-                Invoke("delaylevel1Comming", 4.5f);
-                Invoke("delayPistal_level1", 6.5f);
+                Invoke("delaylevel1Comming", 6f);
+                Invoke("delayPistal_level1", 8.5f);
                 break;
             case 1:
                 Playerobj.transform.position = Playerpos.transform.position;

@@ -188,10 +188,10 @@ public class LevelTests : GameTest
     {
         StartLevel(0);
         Assert.False(Shown("joystick"));
-        Wait(6.2f);
+        Wait(7.8f);
         Assert.Equal("WHAT are coming?", TextOf("Instruction_text"));
         Assert.True(Get<AudioSource>("Sound_2_whoComming").isPlaying);
-        Wait(5.5f);
+        Wait(6);
         Assert.Equal("There should be a better weapon near you find it", TextOf("Instruction_text"));
         Send("Game_Controller", "SkipCommunicationBtn");
         Assert.Equal("", TextOf("Instruction_text"));
