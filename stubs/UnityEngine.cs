@@ -60,11 +60,11 @@ namespace UnityEngine
         public void SetActive(bool value)
         {
             if (value == active) return;
-            bool wasActive = activeInHierarchy;
-            List<GameObject> tree = Tree(true).ToList();
+            // Hidden objects' behaviours are collected before the flag drops out the branch.
+            List<MonoBehaviour> hidden = activeInHierarchy && !value ? Tree(true).SelectMany(g => g.GetComponents<MonoBehaviour>()).ToList() : null;
             active = value;
-            if (wasActive && !value)
-                foreach (MonoBehaviour b in tree.SelectMany(g => g.GetComponents<MonoBehaviour>()))
+            if (hidden != null)
+                foreach (MonoBehaviour b in hidden)
                 {
                     b.coroutines.Clear();
                     if (b.enabled) Engine.Disabled(b);
