@@ -154,8 +154,8 @@ public class MainMenuController : MonoBehaviour
 
     /// <summary>
     /// Every frame the sliders drive both volumes and are saved. Music and Sound become 1 (muted)
-    /// when their volume is 0 or less and 0 otherwise, so a slider at zero overrides the on and off
-    /// buttons on the next frame.
+    /// when their volume is 0 or less, and 0 when it is above and their source is not muted, so a
+    /// slider at zero mutes, and a mute set by the music or sound button stays saved.
     /// </summary>
     private void Update()
     {
@@ -169,7 +169,7 @@ public class MainMenuController : MonoBehaviour
         {
             PlayerPrefs.SetInt("Music" , 1);
         }
-        else
+        else if (musicBg.GetComponent<AudioSource>().mute == false)
         {
             PlayerPrefs.SetInt("Music" , 0);
         }
@@ -177,7 +177,7 @@ public class MainMenuController : MonoBehaviour
         {
             PlayerPrefs.SetInt("Sound", 1);
         }
-        else
+        else if (buttonClickSound.GetComponent<AudioSource>().mute == false)
         {
             PlayerPrefs.SetInt("Sound", 0);
         }
@@ -524,10 +524,11 @@ public class MainMenuController : MonoBehaviour
 
         switch (gunsSpriteCount)
         {
-            // Index 0 only hides the lock here. The buy button and price are cleared further down,
-            // after the sprites are swapped.
+            // Index 0 hides the lock and equips the starter gun here. The buy button and price are
+            // cleared further down, after the sprites are swapped.
             case 0:
                 lockIcon.SetActive(false);
+                finalSelectedGun = selectedgun;
                 break;
 
             case 1:

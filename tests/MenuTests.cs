@@ -81,10 +81,12 @@ public class MenuTests : GameTest
         Load("Main_Menu");
         Menu("musicon");
         Assert.True(Get<AudioSource>("musicBg").mute);
+        Assert.Equal(1, PlayerPrefs.GetInt("Music"));
         Menu("musicoff");
         Assert.False(Get<AudioSource>("musicBg").mute);
         Menu("soundon");
         Assert.True(Get<AudioSource>("buttonClickSound").mute);
+        Assert.Equal(1, PlayerPrefs.GetInt("Sound"));
         Menu("soundoff");
         Assert.False(Get<AudioSource>("buttonClickSound").mute);
         Menu("Setting");
@@ -150,6 +152,7 @@ public class MenuTests : GameTest
         Assert.True(Shown("1"));
         Assert.False(Shown("buyBtn"));
         Assert.True(Shown("EquipedImage"));
+        Assert.Equal(1, MainMenuController.finalSelectedGun);
     }
 
     [Fact]
