@@ -120,6 +120,8 @@ public static class Scenes
         UI_Controller ui = Make<UI_Controller>("UI_Controller");
         ui.loading = Make("loading", null, false);
         ui.pausPanel = Make("pausPanel", null, false);
+        ui.TPS_BTN = game.TPS_BTN;
+        ui.FPS_BTN = game.FPS_BTN;
 
         SoundManager soundManager = Make<SoundManager>("SoundManager");
         typeof(SoundManager).GetField("sounds", BindingFlags.NonPublic | BindingFlags.Instance)

@@ -6,8 +6,8 @@ using ControlFreak2;
 
 public class UI_Controller : MonoBehaviour {
 
-	GameObject TPS_BTN;
-	GameObject FPS_BTN;
+	public GameObject TPS_BTN;
+	public GameObject FPS_BTN;
 
 	GameObject GrenadeAmmo;
 	public GameObject loading;
@@ -76,6 +76,8 @@ public class UI_Controller : MonoBehaviour {
 			AudioListener.volume = 1;
 			break;
 		case "Replay" :
+			// Paus and a failed level freeze time; the replayed level starts it again.
+			Time.timeScale = 1;
 			AdController.Instance.ShowSequence (0);
 			SceneManager.LoadScene (SceneManager.GetActiveScene().name);
 			AudioListener.volume = 1;

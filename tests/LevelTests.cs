@@ -224,6 +224,12 @@ public class LevelTests : GameTest
         Assert.False(Get<CameraControl>("Main Camera").thirdPersonActive);
         Assert.True(Shown("TPS_BTN"));
         Assert.False(Shown("FPS_BTN"));
+        Send("UI_Controller", "CameraTPS");
+        Assert.True(Get<CameraControl>("Main Camera").thirdPersonActive);
+        Assert.True(Shown("FPS_BTN"));
+        Send("UI_Controller", "CameraFPS");
+        Assert.False(Get<CameraControl>("Main Camera").thirdPersonActive);
+        Assert.True(Shown("TPS_BTN"));
     }
 
     [Fact]
@@ -321,7 +327,9 @@ public class LevelTests : GameTest
         Assert.True(Shown("Level 2(Clone)"));
         Engine.Frame(1 / 30f);
         Kill(1);
+        UI("Paus");
         UI("Replay");
+        Assert.Equal(1, Time.timeScale);
         Assert.True(Shown("Level 2(Clone)"));
         Assert.Equal(0, Game.zombiekill);
         GameObject.Find("UI_Controller").SendMessage("UIButtonClick", "Home");
