@@ -108,7 +108,7 @@ public static class Scenes
         game.Instruction_text = Make<Text>("Instruction_text");
         game.Instruction_text.gameObject.AddComponent<AudioSource>();
         game.Instruction_text.gameObject.AddComponent<UITextTypeWriter>().textClip = Clip("textClip");
-        game._userHelpPanel = Enumerable.Range(0, 18).Select(i => Make("Help " + i, null, i == 0)).ToArray();
+        game._userHelpPanel = Enumerable.Range(0, 18).Select(i => Make("Help " + i, null, i == level)).ToArray();
         game.LevelComplete = Make("LevelComplete", null, false);
         Transform complete = game.LevelComplete.transform;
         game.TotalKill = Make<Text>("TotalKill", complete);

@@ -71,6 +71,8 @@ public class Game_Controller : MonoBehaviour
 
         level11_OK = false;
         level14_OK = false;
+        // Each level's own help panel sits at its index in _userHelpPanel; Okbtn closes it.
+        index = PlayerPrefs.GetInt("level");
         
         Instruction_text.text = string.Empty;
         Screen.sleepTimeout = SleepTimeout.NeverSleep;
@@ -418,7 +420,8 @@ public class Game_Controller : MonoBehaviour
     }
     /// <summary>
     /// Skips the intro dialogue on levels 0 and 1. CancelInvoke stops every pending Invoke on this
-    /// component, including queued dialogue lines, before the controls are turned back on.
+    /// component, including queued dialogue lines, and the line being typed stops, before the
+    /// controls are turned back on.
     /// </summary>
     public void SkipCommunicationBtn()
     {
@@ -426,6 +429,7 @@ public class Game_Controller : MonoBehaviour
         {
             Instruction_text.text = string.Empty;
             CancelInvoke();
+            UITextTypeWriter.instance.StopAllCoroutines();
             joystick.SetActive(true);
             runBtn.SetActive(true);
             // Waits 2.5 s before showing the short objective, which gives the cleared text a
@@ -438,9 +442,8 @@ public class Game_Controller : MonoBehaviour
             GameObject.Find("Big_Door_close (9)").GetComponent<Animator>().SetInteger("updoor", 1);
             GameObject.Find("Big_Door_close (9)").GetComponent<AudioSource>().Play();
             CancelInvoke();
-            // StopCoroutine is passed a new enumerator here rather than the one that was started,
-            // so it does not stop the running typewriter coroutine.
-            StopCoroutine(UITextTypeWriter.instance.PlayText());
+            // Stops the typewriter's running coroutine, so the line being typed ends here.
+            UITextTypeWriter.instance.StopAllCoroutines();
             Invoke("TextClearDelay", 2.5f);
             skip.SetActive(false);
             joystick.SetActive(true);

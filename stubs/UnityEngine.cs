@@ -185,7 +185,7 @@ namespace UnityEngine
         }
 
         public Coroutine StartCoroutine(string methodName) => StartCoroutine((IEnumerator)Engine.Method(GetType(), methodName).Invoke(this, null));
-        public void StopCoroutine(IEnumerator routine) => coroutines.RemoveAll(c => c.routine == routine);
+        public void StopAllCoroutines() => coroutines.Clear();
 
         internal override Component Clone()
         {

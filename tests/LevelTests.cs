@@ -137,15 +137,16 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void OkButtonAlsoClosesTheSecondPanelOnItsLevelsAndPanel17OnLevel3()
+    public void OkButtonClosesEachLevelsOwnPanelTheSecondOnItsLevelsAndPanel17OnLevel3()
     {
         foreach (var (level, second, seventeenth) in new[] { (2, true, false), (3, false, true), (5, false, false) })
         {
             StartLevel(level);
-            Game._userHelpPanel[1].SetActive(true);
+            Game._userHelpPanel[level + 1].SetActive(true);
             Game._userHelpPanel[17].SetActive(true);
             Send("Game_Controller", "Okbtn");
-            Assert.Equal(!second, Game._userHelpPanel[1].activeSelf);
+            Assert.False(Game._userHelpPanel[level].activeSelf);
+            Assert.Equal(!second, Game._userHelpPanel[level + 1].activeSelf);
             Assert.Equal(!seventeenth, Game._userHelpPanel[17].activeSelf);
         }
     }
