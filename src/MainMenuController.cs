@@ -188,8 +188,6 @@ public class MainMenuController : MonoBehaviour
         int unlock = PlayerPrefs.GetInt("UnlockLevel");
         Debug.Log("Unlock==" + PlayerPrefs.GetInt("UnlockLevel"));
 
-        int level = PlayerPrefs.GetInt("Level---" + PlayerPrefs.GetInt("LL"));
-
         // Iterates a fixed 15 slots, so allSelectedButton and allLockedButton need at least 15
         // entries each. Level i is playable when i <= UnlockLevel; with UnlockLevel 0 only the
         // first button is active.

@@ -35,7 +35,7 @@ public class UITextTypeWriter : MonoBehaviour{
 
     public void delay()
     {
-        txt = GetComponent<Text>() as Text;
+        txt = GetComponent<Text>();
         story = txt.text;
         txt.text = string.Empty;
         StartCoroutine("PlayText");

@@ -46,8 +46,6 @@ public class spawneron : MonoBehaviour {
 		if (PlayerPrefs.GetInt("level")==2 && 		// Level No 1
 			Game_Controller.instance.zombiekill >= 8) {
 	 
-			GameObject gm = GameObject.Find("NPC Spawner");
-
 			Game_Controller.instance.LevelClear();
 			gameObject.SetActive(false);	
 
