@@ -64,7 +64,7 @@ public class Game_Controller : MonoBehaviour
         // Spawns the prefab for the saved "level" index, so Levels must hold one entry per level
         // index (0 to 14). The spawn point lookup below relies on this prefab already being in the
         // scene.
-        Instantiate(Levels[(PlayerPrefs.GetInt("level"))]);
+        Instantiate(Levels[PlayerPrefs.GetInt("level")]);
         // Needs exactly one object tagged "SpwanPoint" in the spawned level; every case in the
         // switch below moves the player onto it.
         Playerpos = GameObject.FindGameObjectWithTag("SpwanPoint").transform;
@@ -513,9 +513,9 @@ public class Game_Controller : MonoBehaviour
     /// Stores a per-level "Container" float. Levels 0 to 2 share one value, as do 13 and 14;
     /// indexes outside 0 to 14 leave the stored value as it was.
     /// </summary>
-    private void levelSetting(int levels)
+    private void levelSetting(int level)
     {
-        switch (levels)
+        switch (level)
         {
             case 0:
                 PlayerPrefs.SetFloat("Container", 2634.906f);
